@@ -146,6 +146,15 @@ namespace Testgame
             base.Update(gameTime);
         }
 
+        protected override void OnExiting(object sender, ExitingEventArgs args)
+        {
+            // MonoGame deletes a disposed game's GL context only in the next game's loop, after
+            // SDL_Quit, and Game1 would crash there. Released here, inside the menu's last turn of
+            // its own loop, the context goes while SDL is still up.
+            GraphicsDevice.Dispose();
+            base.OnExiting(sender, args);
+        }
+
         protected override void Draw(GameTime gameTime)
         {
             // Draw order is background, then the credits or imprint text, then the Myra desktop
