@@ -86,8 +86,8 @@ namespace Testgame
                 KioskKnopf(panel, i);
             }
             // Mitarbeiter einstellen und entlassen, neben der Anzeige bei (1000, 30)
-            Knopf(panel, "+", 1160, 30, zoo.Mitarbeiterkaufen);
-            Knopf(panel, "-", 1190, 30, zoo.Mitarbeiterverkaufen);
+            Knopf(panel, "+", 1180, 30, zoo.Mitarbeiterkaufen);
+            Knopf(panel, "-", 1210, 30, zoo.Mitarbeiterverkaufen);
 
             _desktop = new Desktop();
             _desktop.Root = panel;
