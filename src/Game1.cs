@@ -211,9 +211,8 @@ namespace Testgame
             }
             int ereignis = update.Tick(zoo, _desktop, kiosk);
 
-            // 0 is also one of Tick's random values: only a plot that really ran dry counts.
             Bauplatz gehege = zoo.Bauplaetze[update.EventEnclosure];
-            if (ereignis == -1 || (ereignis == 0 && gehege.Wasser == 0 && !gehege.hungert))
+            if (ereignis == -1 || ereignis == 0)
             {
                 string fehlt = ereignis == -1 ? "Futter" : "Wasser";
                 Dialog meldung = Dialog.CreateMessageBox("Kein " + fehlt, "Gehege " + (update.EventEnclosure + 1) + " hat kein " + fehlt + " mehr. Ein Tier ist gestorben.");

@@ -53,11 +53,10 @@ namespace Testgame
                     return;
                 }
 
-                // Empty input never reaches Zoo.Name, so the zoo keeps whatever name it had
-                // before.
-                if (textBox1.Text == "")
+                // An empty (or untouched) field gives the zoo the default name.
+                if (string.IsNullOrEmpty(textBox1.Text))
                 {
-                    textBox1.Text = "NoName";
+                    Zoo.Name = "NoName";
                 }
                 else
                 {

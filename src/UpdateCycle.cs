@@ -32,7 +32,7 @@ namespace Testgame
 
         /// <summary>
         /// Returns the event code for this tick: -1 means an enclosure has no food, 0 means no
-        /// water, and otherwise it is a random value from 0 to 24. The kiosk value multiplies
+        /// water, and otherwise it is a random value from 1 to 24. The kiosk value multiplies
         /// visitors into income.
         /// </summary>
         public int Tick(Zoo Zoo, Desktop _desktop, int kiosk)
@@ -85,7 +85,7 @@ namespace Testgame
             }
 
             // Event Zufallsgenerator
-            ZufallsEvent = Zufall.Next(25);
+            ZufallsEvent = Zufall.Next(1, 25);
 
             deltaTime = deltaTime - abstaende;
             // ---------Spiellogik-------------------

@@ -5,6 +5,7 @@ namespace Testgame
         public Bauplatz[] Bauplaetze;
         public Kioskplatz[] Kioskplaetze;
         public int AnzahlBauplaetze;
+        public int AnzahlKioskplaetze;
         public int Attraktivitaet;
         public int Geld = 1000;
         public int Mitarbeiter;
@@ -43,7 +44,7 @@ namespace Testgame
         /// </summary>
         public void initKiosk(int anzahl)
         {
-            AnzahlBauplaetze = anzahl;
+            AnzahlKioskplaetze = anzahl;
             int tmpX = 100;
             int tmpY = 620;
             Kioskplaetze = new Kioskplatz[anzahl];
@@ -101,7 +102,7 @@ namespace Testgame
         }
         public void Kioskbauen(int id)
         {
-            if (id < AnzahlBauplaetze)
+            if (id < AnzahlKioskplaetze)
             {
                 Kioskplaetze[id].kioskBelegt = true;
                 Geld -= 200;

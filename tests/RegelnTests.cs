@@ -24,6 +24,14 @@ namespace Testgame.Tests
             zoo.Gehegebauen(6);
             zoo.Kioskbauen(6);
             Assert.Equal(1000, zoo.Geld);
+
+            // Bau- und Kioskplaetze zaehlen getrennt, in welcher Reihenfolge sie auch angelegt werden
+            zoo.initKiosk(3);
+            zoo.Gehegebauen(5);
+            Assert.Equal(500, zoo.Geld);
+            zoo.initBau(6);
+            zoo.Kioskbauen(4);
+            Assert.Equal(500, zoo.Geld);
         }
 
         [Fact]
@@ -67,6 +75,12 @@ namespace Testgame.Tests
             update.EventEnclosure = 0;
             Assert.NotEqual(-1, update.Tick(zoo, null, 0));
             Assert.Equal(0, update.EventEnclosure);
+
+            // Ohne neuen Mangel ist das Ereignis ein Zufallswert ab 1, nie ein Mangelcode
+            for (int i = 0; i < 200; i++)
+            {
+                Assert.InRange(update.Tick(zoo, null, 0), 1, 24);
+            }
         }
 
         [Fact]

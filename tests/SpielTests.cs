@@ -173,6 +173,7 @@ namespace Testgame.Tests
         [Theory]
         [InlineData("Tierpark", true, "Tierpark")]
         [InlineData("", true, "NoName")]
+        [InlineData(null, true, "NoName")]
         [InlineData("Tierpark", false, "NoName")]
         public void NamensdialogBeimStart(string eingabe, bool ok, string erwartet)
         {
