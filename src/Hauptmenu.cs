@@ -52,15 +52,15 @@ namespace Testgame
             MyraEnvironment.Game = this;
             
             // buttonGrid auf Menu - Startpunkt
-            Grid buutonGrid = new Grid();
+            Grid buttonGrid = new Grid();
             // No button sets a grid row or column, so all three share the first cell and are
             // placed by their Left and Top offsets.
-            buutonGrid.RowSpacing = 8;
-            buutonGrid.ColumnSpacing = 8;
-            buutonGrid.ColumnsProportions.Add(new Proportion(ProportionType.Auto));
-            buutonGrid.ColumnsProportions.Add(new Proportion(ProportionType.Auto));
-            buutonGrid.RowsProportions.Add(new Proportion(ProportionType.Auto));
-            buutonGrid.RowsProportions.Add(new Proportion(ProportionType.Auto));
+            buttonGrid.RowSpacing = 8;
+            buttonGrid.ColumnSpacing = 8;
+            buttonGrid.ColumnsProportions.Add(new Proportion(ProportionType.Auto));
+            buttonGrid.ColumnsProportions.Add(new Proportion(ProportionType.Auto));
+            buttonGrid.RowsProportions.Add(new Proportion(ProportionType.Auto));
+            buttonGrid.RowsProportions.Add(new Proportion(ProportionType.Auto));
 
             // Start Knopf
             var startbutton = new ImageButton
@@ -124,15 +124,15 @@ namespace Testgame
                 impressum = true;
             };
             // Knöpfe hinzufügen
-            buutonGrid.Widgets.Add(startbutton);
-            buutonGrid.Widgets.Add(creditsbutton);
-            buutonGrid.Widgets.Add(impressumbutton);
+            buttonGrid.Widgets.Add(startbutton);
+            buttonGrid.Widgets.Add(creditsbutton);
+            buttonGrid.Widgets.Add(impressumbutton);
 
             
             
             // The grid is attached only after every button and handler is set up.
             _desktop = new Desktop();
-            _desktop.Root = buutonGrid;
+            _desktop.Root = buttonGrid;
         }
 
         protected override void Update(GameTime gameTime)
