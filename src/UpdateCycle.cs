@@ -45,7 +45,7 @@ namespace Testgame
             int minEvent;
             int maxEvent;
             bool besuchtEvent = false;
-            int event3 = 0;
+            int ereignis = 0;
 
 
             // Überprüfe Win+Lose Szenarien
@@ -105,7 +105,7 @@ namespace Testgame
                         if (!Zoo.Bauplaetze[i].hungert)
                         {
                             EventEnclosure = i;
-                            event3 = -1;
+                            ereignis = -1;
                             skipEvent = true;
                         }
                         // The supply is clamped at zero instead of going negative.
@@ -124,7 +124,7 @@ namespace Testgame
                         if (!Zoo.Bauplaetze[i].hungert)
                         {
                             EventEnclosure = i;
-                            event3 = 0;
+                            ereignis = 0;
                             skipEvent = true;
                         }
                         Zoo.Bauplaetze[i].Wasser = 0;
@@ -150,7 +150,7 @@ namespace Testgame
             if (!skipEvent)
             {
                 // Zufallsevent wenn kein bestimmter Event ueberfordert wird
-                event3 = ZufallsEvent;
+                ereignis = ZufallsEvent;
             }
 
             // Visitors only grow while below Attraktivitaet, and they can overshoot it by one
@@ -175,7 +175,7 @@ namespace Testgame
             skipEvent = false;
             currentEvent = false;
 
-            return event3;
+            return ereignis;
         }
     }
 }
