@@ -68,18 +68,18 @@ namespace Testgame
                     // positions draws no extra sprites; three sprites at most here.
                     if (Zoo.Bauplaetze[i].Anzahltiere > 0)
                     {
-                        Vector2 rabitt1 = new Vector2(Zoo.Bauplaetze[i].posX + 60, Zoo.Bauplaetze[i].posY + 90);
-                        _spriteBatch.Draw(rabbit, rabitt1, Color.White);
+                        Vector2 rabbit1 = new Vector2(Zoo.Bauplaetze[i].posX + 60, Zoo.Bauplaetze[i].posY + 90);
+                        _spriteBatch.Draw(rabbit, rabbit1, Color.White);
                     }
                     if (Zoo.Bauplaetze[i].Anzahltiere > 1)
                     {
-                        Vector2 rabitt2 = new Vector2(Zoo.Bauplaetze[i].posX + 200, Zoo.Bauplaetze[i].posY + 110);
-                        _spriteBatch.Draw(rabbit3, rabitt2, Color.White);
+                        Vector2 rabbit2 = new Vector2(Zoo.Bauplaetze[i].posX + 200, Zoo.Bauplaetze[i].posY + 110);
+                        _spriteBatch.Draw(this.rabbit3, rabbit2, Color.White);
                     }
                     if (Zoo.Bauplaetze[i].Anzahltiere > 2)
                     {
-                        Vector2 rabitt3 = new Vector2(Zoo.Bauplaetze[i].posX + 180, Zoo.Bauplaetze[i].posY + 90);
-                        _spriteBatch.Draw(rabbit2, rabitt3, Color.White);
+                        Vector2 rabbit3 = new Vector2(Zoo.Bauplaetze[i].posX + 180, Zoo.Bauplaetze[i].posY + 90);
+                        _spriteBatch.Draw(this.rabbit2, rabbit3, Color.White);
                     }
                 }
                 if (Zoo.Bauplaetze[i].Tierart == 2)
@@ -115,13 +115,13 @@ namespace Testgame
                     // Deer also have two positions.
                     if (Zoo.Bauplaetze[i].Anzahltiere > 0)
                     {
-                        Vector2 wolf1 = new Vector2(Zoo.Bauplaetze[i].posX + 50, Zoo.Bauplaetze[i].posY + 80);
-                        _spriteBatch.Draw(deer, wolf1, Color.White);
+                        Vector2 deer1 = new Vector2(Zoo.Bauplaetze[i].posX + 50, Zoo.Bauplaetze[i].posY + 80);
+                        _spriteBatch.Draw(deer, deer1, Color.White);
                     }
                     if (Zoo.Bauplaetze[i].Anzahltiere > 1)
                     {
-                        Vector2 wolf2 = new Vector2(Zoo.Bauplaetze[i].posX + 200, Zoo.Bauplaetze[i].posY + 110);
-                        _spriteBatch.Draw(deer2, wolf2, Color.White);
+                        Vector2 deer2 = new Vector2(Zoo.Bauplaetze[i].posX + 200, Zoo.Bauplaetze[i].posY + 110);
+                        _spriteBatch.Draw(this.deer2, deer2, Color.White);
                     }
                 }
                 if (Zoo.Bauplaetze[i].Tierart == 4)
